@@ -14,7 +14,7 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.XPath;
 
-public class Util
+public class Utils
 {
     public static string RemoveDuplicateWords(string inputValue)
     {
@@ -227,6 +227,26 @@ public class Util
         catch
         {
             return "";
+        }
+    }
+
+    public static void SetAppSetting(string sKeyName, string sValue)
+    {
+        try
+        {
+            // Written to the running AppDomain's configuration file, the one AppSettingsReader
+            // reads, replacing any value the key had. The refresh makes the next GetAppSetting
+            // see it.
+            ExeConfigurationFileMap fileMap = new ExeConfigurationFileMap();
+            fileMap.ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+            Configuration config = ConfigurationManager.OpenMappedExeConfiguration(fileMap, ConfigurationUserLevel.None);
+            config.AppSettings.Settings.Remove(sKeyName);
+            config.AppSettings.Settings.Add(sKeyName, sValue);
+            config.Save(ConfigurationSaveMode.Modified);
+            ConfigurationManager.RefreshSection("appSettings");
+        }
+        catch
+        {
         }
     }
 
