@@ -323,6 +323,7 @@ namespace TorrentFetcher
                     var wreShlder = wrqWeb.GetResponse();
                     var sreShlder = new StreamReader(wreShlder.GetResponseStream());
                     ret = sreShlder.ReadToEnd();
+                    wreShlder.Close();
                 }
                 catch
                 {
