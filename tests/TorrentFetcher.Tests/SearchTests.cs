@@ -63,26 +63,17 @@ namespace TorrentFetcher.Tests
             Assert.That(Titles, Has.Length.EqualTo(60).And.All.Contains("Linux"));
         }
 
-        [Test]
-        public void TitledSearchStopsAtAPageWithoutNext()
+        // A titled search stops at the page without "Next >>"; a browse fetches every page of its cap.
+        [TestCase("linux", "Software", 60, "q=linux", 2)]
+        [TestCase("", "All Categories", 102, "/browse//page", 5)]
+        public void PagesFetchedFor250Results(string title, string category, int rows, string request, int pages)
         {
-            var before = SiteRequests("q=linux");
+            var before = SiteRequests(request);
 
-            Search("linux", "Software", "250 results");
+            Search(title, category, "250 results");
 
-            Assert.That(Titles, Has.Length.EqualTo(60));
-            Assert.That(SiteRequests("q=linux") - before, Is.EqualTo(2));
-        }
-
-        [Test]
-        public void BrowseFetchesEveryPageOfItsCap()
-        {
-            var before = SiteRequests("/browse//page");
-
-            Search("", "All Categories", "250 results");
-
-            Assert.That(Titles, Has.Length.EqualTo(102));
-            Assert.That(SiteRequests("/browse//page") - before, Is.EqualTo(5));
+            Assert.That(Titles, Has.Length.EqualTo(rows));
+            Assert.That(SiteRequests(request) - before, Is.EqualTo(pages));
         }
 
         [Test]
