@@ -622,6 +622,7 @@ namespace TorrentFetcher
                             RegistryValueKind.DWord);
             regKey.SetValue("LastCategory", lstCategories.SelectedIndex, RegistryValueKind.DWord);
             regKey.SetValue("LastResultsCap", lstResultCap.SelectedIndex, RegistryValueKind.DWord);
+            regKey.Close();
         }
 
         /// <summary>

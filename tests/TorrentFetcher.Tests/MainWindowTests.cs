@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using NUnit.Framework;
 
 namespace TorrentFetcher.Tests
@@ -57,6 +58,10 @@ namespace TorrentFetcher.Tests
             Get<ComboBox>("lstCategories").SelectedItem = "Games (Wii)";
             Get<ComboBox>("lstResultCap").SelectedItem = "500 results";
             Form.Close();
+
+            // What the next start reads: Mono keeps HKCU in files under $HOME/.mono/registry.
+            var stored = XDocument.Load(Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".mono/registry/CurrentUser/software/torrentfetcher/values.xml"));
+            Assert.That(stored.Root.Elements().Single(value => (string) value.Attribute("name") == "LastResultsCap").Value, Is.EqualTo("3"));
 
             Form = Show();
             Assert.That(Get<TextBox>("txtSaveTo").Text, Is.EqualTo(SaveFolder));
