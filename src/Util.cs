@@ -50,9 +50,8 @@ public class Utils
                 wordDict.Add(wordl, true);
             }
         }
-        // The result always keeps a trailing comma when any word was kept, for example "a,B,b"
-        // gives "a,B,". Trim removes only whitespace, not that comma.
-        return wordsBuilder.ToString().Trim();
+        // The comma after the last kept word is dropped, so "a,B,b" gives "a,B".
+        return wordsBuilder.ToString(0, Math.Max(0, wordsBuilder.Length - 1)).Trim();
     }
 
     public static int CInt (object oData)
@@ -187,8 +186,8 @@ public class Utils
         try
         {
             // Format has three sections: positives as $1,234.50, negatives as -$1,234.50, and zero
-            // as an empty string. Null input reaches CDbl as -1 and shows -$1.00.
-            return CDbl(oData).ToString("$#,##0.00;-$#,##0.00;\"\"");
+            // as an empty string. Null input is shown as zero, so a missing amount is empty too.
+            return CDbl(oData ?? 0).ToString("$#,##0.00;-$#,##0.00;\"\"");
         }
         catch
         {
@@ -347,13 +346,19 @@ public class Utils
         try
         {
             hostEntry = Dns.GetHostEntry(server);
-            // Each resolved address is tried in turn. Any exception, including a refused
-            // connection on the first address, ends the loop, and the method then returns null.
+            // Each resolved address is tried in turn. A refused connection closes that socket and
+            // goes on to the next address; when none connects, the method returns null.
             foreach (IPAddress address in hostEntry.AddressList)
             {
                 IPEndPoint ipe = new IPEndPoint(address,port);
                 Socket tempSocket = new Socket(ipe.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
-                tempSocket.Connect(ipe);
+                try
+                {
+                    tempSocket.Connect(ipe);
+                }
+                catch (SocketException)
+                {
+                }
 
                 if (tempSocket.Connected) 
                 { 
@@ -361,7 +366,10 @@ public class Utils
                     break; 
                 }
                 else 
+                {
+                    tempSocket.Close();
                     continue;
+                }
             }
         }
         catch { }
@@ -429,6 +437,7 @@ public class Utils
         }
 
         myProc.WaitForExit();
+        myProc.Close();
         return sText;
     }//startconsoleprogram
 
@@ -461,10 +470,9 @@ public class Utils
 
     public static void MySleep(int iDuration)
     {
-        // The loop starts at 1, so it sleeps for one 100 ms step less than iDuration/100. For
-        // example, 1000 gives 9 sleeps, about 900 ms, and anything under 200 does not sleep at
-        // all.
-        for (int i = 1; i < ( iDuration / 100); i++)
+        // Sleeps in 100 ms steps, iDuration/100 of them, so 1000 gives about 1000 ms and anything
+        // under 100 does not sleep.
+        for (int i = 0; i < ( iDuration / 100); i++)
         {
             Thread.Sleep(100);
             Application.DoEvents();

@@ -16,6 +16,13 @@ namespace TorrentFetcher.Tests
         }
 
         [Test]
+        public void FormatDollarsShowsNothingForAMissingAmount()
+        {
+            Assert.That(Utils.FormatDollars("1234.5"), Is.EqualTo("$1,234.50"));
+            Assert.That(Utils.FormatDollars(null), Is.Empty);
+        }
+
+        [Test]
         public void TextChopCutsBetweenMarkers()
         {
             Assert.That(Utils.TextChop("a <b>text</b> c", "<b>", "</b>"), Is.EqualTo("text"));
