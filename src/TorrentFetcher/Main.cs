@@ -495,7 +495,7 @@ namespace TorrentFetcher
             var wc = new WebClient();
             // The ".torrent" extension is appended so that Process.Start opens the file with the
             // program associated with torrents.
-            var sFile = Path.GetTempFileName() + ".torrent";
+            var sFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + ".torrent";
             var tr = (TorrentResult) oblstTorrents.GetSelectedObject();
             if (tr == null)
             {
@@ -517,6 +517,10 @@ namespace TorrentFetcher
                     "There was a problem downloading the torrent.\r\n\r\nCheck your internet connection and try again.\r\n\r\n\r\n\r\nIt's also possible that you've reached your torrent download limit for the day\r\nfrom btjunkie.org or btjunkie.org is offline or temporarily unavailable.",
                     "Problem Downloading Torrent", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
+            }
+            finally
+            {
+                wc.Dispose();
             }
 
             // Save-only mode moves the download into the output folder under the sanitized title.
@@ -594,6 +598,7 @@ namespace TorrentFetcher
                 // skips the rest of the loading.
                 lstCategories.SelectedIndex = Utils.CInt(regKey.GetValue("LastCategory", "0"));
                 lstResultCap.SelectedIndex = Utils.CInt(regKey.GetValue("LastResultsCap", "0"));
+                regKey.Close();
             }
             catch
             {
@@ -611,12 +616,14 @@ namespace TorrentFetcher
             regKey = regKey.OpenSubKey("Software", true);
             try
             {
-                regKey.CreateSubKey("TorrentFetcher");
+                regKey.CreateSubKey("TorrentFetcher").Close();
             }
             catch
             {
             }
+            var regSoftware = regKey;
             regKey = regKey.OpenSubKey("TorrentFetcher", true);
+            regSoftware.Close();
             regKey.SetValue("OutputPath", txtSaveTo.Text, RegistryValueKind.String);
             regKey.SetValue("StartImmediately", (startImmediatelyAfterDownloadToolStripMenuItem.Checked ? 1 : 0),
                             RegistryValueKind.DWord);
@@ -781,7 +788,9 @@ namespace TorrentFetcher
             if (oblstTorrents.SelectedIndex != -1)
             {
                 var tr = (TorrentResult) oblstTorrents.SelectedObject;
-                Process.Start(tr.Web);
+                // A row whose detail-page link was not parsed has no address to open.
+                if (tr.Web != string.Empty)
+                    Process.Start(tr.Web);
             }
         }
 
