@@ -287,16 +287,16 @@ namespace TorrentFetcher
             {
                 try
                 {
-                    var sPageOne = string.Empty;
+                    var sPageParam = string.Empty;
                     var sWebURL = string.Empty;
 
                     // Page 1 carries no page parameter. Later pages send their 1-based number, so
                     // iPage 1 sends "p=2&".
-                    if (iPage > 0) sPageOne = "p=" + (iPage + 1) + "&";
+                    if (iPage > 0) sPageParam = "p=" + (iPage + 1) + "&";
 
                     if (iCategory > 8)
                     {
-                        sWebURL = "http://btjunkie.org/search?" + sPageOne + sRequestOpts;
+                        sWebURL = "http://btjunkie.org/search?" + sPageParam + sRequestOpts;
                     }
                     else
                     {
@@ -305,7 +305,7 @@ namespace TorrentFetcher
                         if (toSrch.Trim() == string.Empty)
                             sWebURL = "http://btjunkie.org/browse/" + sCategory + "/page" + (iPage + 1) + "/?o=52&t=1";
                         else
-                            sWebURL = "http://btjunkie.org/search?" + sPageOne + "o=52&t=1&c=" + iCategory + "&q=" +
+                            sWebURL = "http://btjunkie.org/search?" + sPageParam + "o=52&t=1&c=" + iCategory + "&q=" +
                                       toSrch.Replace(' ', '+');
                     }
 
@@ -320,10 +320,10 @@ namespace TorrentFetcher
                     wrqHTTP.Connection = "false";
                     wrqWeb.Headers.Add("Pragma: no-cache");
                     wrqWeb.Method = "GET";
-                    var wreShlder = wrqWeb.GetResponse();
-                    var sreShlder = new StreamReader(wreShlder.GetResponseStream());
-                    ret = sreShlder.ReadToEnd();
-                    wreShlder.Close();
+                    var wrsWeb = wrqWeb.GetResponse();
+                    var srWeb = new StreamReader(wrsWeb.GetResponseStream());
+                    ret = srWeb.ReadToEnd();
+                    wrsWeb.Close();
                 }
                 catch
                 {
@@ -334,9 +334,9 @@ namespace TorrentFetcher
 
                 // Only the part between the results table marker and the footer marker is parsed.
                 // Each row starts at an "onmouseover=" attribute.
-                var sPostOneResults = Utils.TextChop(ret, "\"tab_results\"", "\"row_footer\"");
+                var sResultsTable = Utils.TextChop(ret, "\"tab_results\"", "\"row_footer\"");
                 foreach (
-                    var sEach in sPostOneResults.Split(new[] {"onmouseover="}, StringSplitOptions.RemoveEmptyEntries))
+                    var sEach in sResultsTable.Split(new[] {"onmouseover="}, StringSplitOptions.RemoveEmptyEntries))
                 {
                     var tr = new TorrentResult(sEach);
                     // Chunks that are not result rows come back with an empty title and are
@@ -1013,15 +1013,15 @@ namespace TorrentFetcher
             {
                 get
                 {
-                    var iPeers = Utils.CDbl(Peers);
-                    if (iPeers < 1) iPeers = 1;
+                    var dPeers = Utils.CDbl(Peers);
+                    if (dPeers < 1) dPeers = 1;
 
-                    var iSeeds = Utils.CDbl(Seeds);
-                    if (iSeeds < 1) iSeeds = 1;
+                    var dSeeds = Utils.CDbl(Seeds);
+                    if (dSeeds < 1) dSeeds = 1;
 
-                    var ret = (iSeeds * 10/iPeers + 1) * 15;
+                    var ret = (dSeeds * 10/dPeers + 1) * 15;
 
-                    ret = ret*(iSeeds/50 + 0); // weight it towards torrents with better seed:peer ratios
+                    ret = ret*(dSeeds/50); // weight it towards torrents with better seed:peer ratios
 
                     if (Utils.CInt(Votes) < 0) ret = -100;
 
