@@ -91,18 +91,18 @@ public class Utils
     }//clng
     public static double CDbl(object oData)
     {
-        double iValue = 0;
+        double dValue = 0;
         if (oData == null)
             return -1;
         try
         {
-            iValue = Double.Parse(oData.ToString().Trim());
+            dValue = Double.Parse(oData.ToString().Trim());
         }
         catch
         {
-            iValue = 0;
+            dValue = 0;
         }
-        return iValue;
+        return dValue;
     }//cdbl
 
     public static string CStr(char[] sData)
@@ -601,7 +601,7 @@ public class Utils
         Bitmap theBitMap = null;
         try
         {
-            String strName = Assembly.GetExecutingAssembly().GetName().Name.ToString();
+            String strName = Assembly.GetExecutingAssembly().GetName().Name;
             // Resource names are prefixed with the assembly name, so sResource must include any
             // folder path, dotted. If the name is not found, the stream is null, Bitmap throws,
             // and null is returned.

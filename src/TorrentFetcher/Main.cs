@@ -732,21 +732,21 @@ namespace TorrentFetcher
                 {
                     e.Item.SubItems[0].BackColor = Color.FromArgb(255, 191, 191);
                 }
-                else if (Utils.CInt(tr.iSeeds) < 50 && Utils.CInt(tr.iPeers) < 50)
+                else if (tr.iSeeds < 50 && tr.iPeers < 50)
                 {
                     e.Item.SubItems[0].BackColor = Color.FromArgb(255, 191, 191);
                 }
-                else if (Utils.CInt(tr.iSeeds) < 25)
+                else if (tr.iSeeds < 25)
                 {
                     e.Item.SubItems[0].BackColor = Color.FromArgb(255, 191, 191);
                 }
                 else if (tr.Votes.Contains("+"))
                 {
-                    if (Utils.CInt(tr.iSeeds) > 100)
+                    if (tr.iSeeds > 100)
                     {
                         e.Item.SubItems[0].BackColor = Color.FromArgb(191, 255, 191);
                     }
-                    else if (Utils.CInt(tr.iPeers) > 250)
+                    else if (tr.iPeers > 250)
                     {
                         e.Item.SubItems[0].BackColor = Color.FromArgb(191, 255, 191);
                     }
@@ -767,7 +767,7 @@ namespace TorrentFetcher
             var fvi = FileVersionInfo.GetVersionInfo(Application.ExecutablePath);
 
             MessageBox.Show(
-                "Version " + fvi.FileMajorPart + "." + Utils.CInt(fvi.FileMinorPart).ToString("00") + ", build ID " +
+                "Version " + fvi.FileMajorPart + "." + fvi.FileMinorPart.ToString("00") + ", build ID " +
                 fvi.FileBuildPart + "." + fvi.FilePrivatePart +
                 "\r\n\r\nWritten by Jordan Sample\r\nwww.author.example\r\nCopyright © " +
                 (DateTime.Now.Year <= 2008 ? "2008" : "2009-" + DateTime.Now.Year) +
