@@ -20,7 +20,7 @@ namespace TorrentFetcher
     public partial class Main : Form
     {
         /// <summary>
-        /// Not read or written anywhere in the shown code.
+        /// Not read or written anywhere.
         /// </summary>
         private readonly Dictionary<int, string> TorrentURLs = new Dictionary<int, string>();
         /// <summary>
