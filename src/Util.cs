@@ -109,9 +109,7 @@ public class Utils
     {
         try
         {
-            String s = new string(sData);
-            
-            return s;
+            return new string(sData);
         }
         catch
         {
@@ -587,7 +585,7 @@ public class Utils
         // The digits are built lowercase and then uppercased, so the result is always 32 uppercase
         // hex characters.
         foreach (byte b in bytes)
-            builder.Append(b.ToString("x2").ToLower());
+            builder.Append(b.ToString("x2"));
 
         return builder.ToString().ToUpper();
 

@@ -164,8 +164,7 @@ namespace TorrentFetcher
 
                                                       if (t >= 900000)
                                                       {
-                                                          var df = t/1024d/1024d;
-                                                          return df.ToString("#,##0.#") + " TB";
+                                                          return (t/1024d/1024d).ToString("#,##0.#") + " TB";
                                                       }
 
                                                       if (t >= 900)
